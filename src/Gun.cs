@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class Gun : MonoBehaviour {
+	public Rigidbody snariad;
+	float power;
+	
+	void Start () {
+	}
+	
+	/// <summary>
+	/// Fires on the physics step after Shoot; power under 0.3 is zeroed here, so weak shots are
+	/// dropped.
+	/// </summary>
+	void FixedUpdate () {
+		if(power == 0)return;
+		if(power<0.3f){
+			power = 0;
+		}
+		
+		Vector3 pos = transform.forward;
+		// Shells are kept in the z = 0 play plane.
+		pos.z=0;
+		pos.Normalize();
+		Rigidbody r = Instantiate(snariad, transform.position, transform.rotation) as Rigidbody;
+		
+		if(transform.root.collider){
+			// Keeps the shell from hitting its own unit at spawn.
+			Physics.IgnoreCollision(r.collider, transform.root.collider);
+		}
+		r.velocity = pos*power*30;
+		if(FindObjectOfType<CameraFolTarget>())
+			FindObjectOfType<CameraFolTarget>().SetTarget(r.transform);
+		power = 0;
+
+		
+		
+	}
+	public void Shoot(float powr){
+		power = powr;
+		
+	}
+}

@@ -1,0 +1,69 @@
+using UnityEngine;
+
+public class TransControl : MonoBehaviour {
+	Quaternion def_ang;
+	bool shoot;
+	float power;
+	public float life=	100;
+	public Transform trup;
+	
+	void Start () {
+		shoot = false;
+		def_ang = transform.rotation;
+		
+	}
+	
+	void FixedUpdate () {
+		// Walk animation speed follows horizontal speed.
+		GetComponent<Animator>().speed = Mathf.Abs(rigidbody.velocity.x/2);
+		if(shoot){
+			transform.GetComponentInChildren<Gun>().Shoot(power);
+			shoot = false;
+		}
+		
+	}
+	public void SetAngle(float vol){
+		
+		transform.GetComponentInChildren<BodyControl>().volue = vol;
+	}
+	
+	/// <summary>
+	/// Faces the unit toward the aim side, then sets barrel elevation in degrees: 90 minus the
+	/// angle from up, e.g. up is 90, level is 0.
+	/// </summary>
+	public void SetAngle(Vector3 vol){
+		
+		vol.Normalize();
+		print(vol);
+		float f = 0;
+		if(vol.x < 0){
+			transform.rotation = def_ang;
+			
+		}
+		else {
+			transform.rotation = def_ang*Quaternion.AngleAxis(180, Vector3.up); 
+			
+		}
+		f = -Vector3.Angle(vol, Vector3.up)+90;
+		SetAngle(f);
+		
+	}
+	
+	public void Shoot(float power_){
+		shoot = true;
+		power = power_;
+	}
+	
+	/// <summary>
+	/// Returns remaining life; at zero or below the unit is replaced by its wreck and destroyed.
+	/// </summary>
+	public float Damage(float vol){
+		life -= vol;
+		if(life<=0){
+			if(trup)	Instantiate(trup, transform.position, transform.rotation);
+		
+			Destroy(gameObject);
+		}
+		return life;
+	}
+}
