@@ -215,7 +215,8 @@ public class AdsManager : MonoBehaviour
 #else
 		string adUnitId = "unexpected_platform";
 #endif
-        // Create a smart banner at the bottom of the screen.
+        // Create a smart banner at the bottom of the screen, in place of any earlier one.
+        if (bannerView != null) bannerView.Destroy();
         bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 
         //Handle Ads events
@@ -273,6 +274,7 @@ public class AdsManager : MonoBehaviour
         if (interstitial != null && interstitial.IsLoaded())
         {
             interstitial.Show();
+            interstitialRequested = false;
         }
         else
         {

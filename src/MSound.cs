@@ -1,0 +1,6 @@
+/// <summary>
+/// Sound volume setting, 0..1.
+/// </summary>
+public class MSound {
+	public static float volume = 1;
+}
