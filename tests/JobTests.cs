@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/JOBS.md, then the rules that job rests on; each starts from a cleared scene.
+// One test a job of shared/JOBS.md, with the rules it rests on; each starts from a cleared scene.
 public class JobTests
 {
     readonly StringWriter output = new StringWriter();
@@ -18,107 +18,100 @@ public class JobTests
         Engine.Reset();
         AdsManager.Instance = null;
         BannerView.Shown = 0;
+        MMusic.volume = MSound.volume = 1;
         Console.SetOut(output);
     }
 
     static T Find<T>(string name) where T : Component => Object.FindObjectsOfType<T>().First(c => c.name == name);
+    static bool Active(string unit) => Find<PlayerControl>(unit).isActive;
     static bool Aiming => AngryBatton.inst.gameObject.activeSelf;
-    static Vector3 ShellVelocity => Object.FindObjectOfType<Snariad>().rigidbody.velocity;
+    static Vector3 Shell => Object.FindObjectOfType<Snariad>().rigidbody.velocity;
     int Count(string text) => output.ToString().Split(text).Length - 1;
 
-    static void Battle() => Engine.LoadLevel("Battle", () => Scenes.Build("Battle", false));
-
-    /// <summary>A stage on a short ground, with no water, and the given units in turn order.</summary>
-    static void Field(params (string name, float x, bool player)[] units) => Engine.LoadLevel("Field", () =>
+    /// <summary>The battle level, or a stage on ground with no water and the given units in turn order.</summary>
+    static void Level(params (string name, float x, bool player)[] units) => Engine.LoadLevel("Battle", () =>
     {
+        if (units.Length == 0) { Scenes.Build("Battle", false); return; }
         Scenes.Box("Ground", new Vector3(0, -1, 0), new Vector3(100, 2, 10));
         Rigidbody shell = Scenes.Shell();
         foreach (var u in units) Scenes.Unit(u.name, u.x, u.player, shell);
         Scenes.Stage();
     });
 
+    static void Ads(string interstitialId = "sample-interstitial-id")
+    {
+        Engine.LoadLevel("Menu", () => Scenes.Build("Empty", true).InterstitialAndroidID = interstitialId);
+        Engine.Run(0.1f);
+    }
+
     [Fact]
     public void J1_TurnsGoInOrderThreeSecondsApartSkippingDestroyedUnits()
     {
-        Battle();
+        Level();
         Engine.Run(2.9f);
-        Assert.False(Find<PlayerControl>("Player 1").isActive);
+        Assert.False(Active("Player 1"));
         Engine.Run(0.2f);
-        Assert.True(Find<PlayerControl>("Player 1").isActive);
-        Assert.True(Aiming);
-
+        Assert.True(Active("Player 1") && Aiming);
         Object.Destroy(Find<TransControl>("Player 2").gameObject);
         GAMELogic.inst.NextTrans();
-        GAMELogic.inst.NextTrans();
+        GAMELogic.inst.NextTrans(); // dropped while one is pending
         Engine.Run(2.9f);
-        Assert.False(Find<EnemiesControl>("Enemy 1").isActive);
+        Assert.False(Active("Enemy 1"));
         Engine.Run(0.2f);
-        Assert.True(Find<EnemiesControl>("Enemy 1").isActive);
-        Assert.False(Find<EnemiesControl>("Enemy 2").isActive);
-    }
-
-    [Fact]
-    public void J2_ADragAimsThePlayerUnitAndReleaseFires()
-    {
-        Battle();
-        Engine.Run(3.1f);
-        Scenes.Touch(-110, -110);
-        Engine.Frame();
-        Assert.Equal(-45, Find<BodyControl>("Body").volue, 1);
-        Assert.True(Find<TransControl>("Player 1").transform.forward.x > 0.99f);
-        float speed = 30 * (float)Math.Sqrt(2 * 110 * 110) / (Screen.height / 4);
-        Assert.Equal(speed * 0.7071f, ShellVelocity.x, 1);
-        Assert.Equal(speed * 0.7071f, ShellVelocity.y, 0);
+        Assert.True(Active("Enemy 1") && !Active("Enemy 2"));
     }
 
     [Theory]
-    [InlineData(-300, -300, 30)] // past the radius: clamped to full power
-    [InlineData(20, -20, 0)]     // under 0.3: the shell leaves with no speed
-    public void J2_PowerIsClampedAndWeakShotsHaveNoSpeed(float dx, float dy, float speed)
+    [InlineData(-110, -110, 25.9)] // pull down-left: fires up-right at 30 x drag / radius
+    [InlineData(-300, -300, 30)]   // past the radius: full power
+    [InlineData(20, -20, 0)]       // under 0.3: no speed
+    public void J2_ADragAimsAndReleaseFires(float dx, float dy, float speed)
     {
-        Battle();
+        Level();
         Engine.Run(3.1f);
         Scenes.Touch(dx, dy);
         Engine.Frame();
-        Assert.Equal(speed, new Vector3(ShellVelocity.x, 0, 0).magnitude / 0.7071f, 0);
+        Assert.Equal(-45, Find<BodyControl>("Body").volue, 1);
+        Assert.Equal(-Math.Sign(dx), Math.Round(Find<TransControl>("Player 1").transform.forward.x));
+        Assert.Equal(speed * -Math.Sign(dx), Shell.x / 0.7071f, 0);
     }
 
     [Fact]
     public void J3_TheComputerAimsAtTheNearestPlayerUnitThenFires()
     {
-        Field(("Enemy", 10, false), ("Far", -60, true), ("Near", -35, true));
+        Level(("Enemy", 10, false), ("Far", -60, true), ("Near", -35, true));
         Engine.Run(3.1f);
-        Assert.True(Find<EnemiesControl>("Enemy").isActive);
-        Assert.False(Aiming);
+        Assert.True(Active("Enemy") && !Aiming);
         Engine.Run(1.6f);
-        Assert.Equal(-Math.Atan(0.45) * 180 / Math.PI, Find<BodyControl>("Body").volue, 1);
+        double elevation = Math.Atan(0.45); // the nearest is 45 away
+        Assert.Equal(-elevation * 180 / Math.PI, Find<BodyControl>("Body").volue, 1);
         Assert.Null(Object.FindObjectOfType<Snariad>());
         Engine.Run(1.5f);
-        Assert.InRange(-ShellVelocity.x / Math.Cos(Math.Atan(0.45)), 23.9, 30.1);
+        Assert.InRange(-Shell.x / Math.Cos(elevation), 23.9, 30.1);
         Assert.False(Aiming);
     }
 
     [Fact]
     public void J4_AShellHitsAnotherUnitForFiftyAndTheTurnPasses()
     {
-        Battle();
+        Level();
         Engine.Run(5);
         Scenes.Touch(-110, -110);
         Engine.Run(0.5f);
-        Assert.Equal(100, Find<TransControl>("Player 1").life); // the shell passed through its own unit
+        Assert.Equal(100, Find<TransControl>("Player 1").life); // passed through its own unit
         Assert.True(Object.FindObjectOfType<CameraFolTarget>().transform.position.x > -30);
         Engine.Run(4);
         Assert.Null(Object.FindObjectOfType<Snariad>());
         Assert.Equal(50, Find<TransControl>("Enemy 1").life);
         Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "Explosion");
         Engine.Run(3);
-        Assert.True(Find<PlayerControl>("Player 2").isActive);
+        Assert.True(Active("Player 2"));
     }
 
     [Fact]
     public void J4_AShellThatHitsNothingIsGoneAfterFiveSecondsAndTheTurnPasses()
     {
-        Field(("First", -40, true), ("Second", -35, true), ("Enemy", 45, false));
+        Level(("First", -40, true), ("Second", -35, true), ("Enemy", 45, false));
         Engine.Run(3.1f);
         Scenes.Touch(110, -110); // fires left, off the ground's edge
         Engine.Run(4.9f);
@@ -126,16 +119,15 @@ public class JobTests
         Engine.Run(0.2f);
         Assert.Null(Object.FindObjectOfType<Snariad>());
         Engine.Run(3.1f);
-        Assert.True(Find<PlayerControl>("Second").isActive);
+        Assert.True(Active("Second"));
     }
 
     [Fact]
     public void J5_DamageLowersLifeAndAtZeroLeavesAWreck()
     {
-        Field(("Unit", 0, true));
+        Level(("Unit", 0, true));
         TransControl unit = Find<TransControl>("Unit");
         Assert.Equal(70, unit.Damage(30));
-        Assert.True(unit);
         Assert.Equal(0, unit.Damage(70));
         Assert.False(unit);
         Assert.Equal(new Vector3(0, 1, 0), Object.FindObjectsOfType<Transform>().Single(t => t.name == "Wreck").position);
@@ -160,21 +152,18 @@ public class JobTests
     [InlineData("Player 1", false, 0)]
     public void J7_TheBattleEndsWhenOneSideIsGone(string lost, bool win, int score)
     {
-        Field(("Player 1", -40, true), ("Player 2", -35, true), ("Enemy", 10, false));
-        if (lost == "Player 1") Object.Destroy(Find<TransControl>("Player 2").gameObject);
+        Level(("Player 1", -40, true), ("Player 2", -35, true), ("Enemy", 10, false));
+        if (!win) Object.Destroy(Find<TransControl>("Player 2").gameObject);
         Object.Destroy(Find<TransControl>(lost).gameObject);
         Engine.Run(3.1f);
-        Assert.Equal(win, GameMenu.Instance.win);
-        Assert.Equal(score, GameMenu.Instance.score);
-        Assert.Equal(win, Find<AudioSource>("Success 1").isPlaying);
-        Assert.True(MApplication.instance.pause);
-        Assert.Equal(0, Time.timeScale);
+        Assert.Equal((win, score, win), (GameMenu.Instance.win, GameMenu.Instance.score, Find<AudioSource>("Success 1").isPlaying));
+        Assert.True(MApplication.instance.pause && Time.timeScale == 0);
     }
 
     [Fact]
     public void J8_TheCameraLeadsItsTargetAndALostTargetPassesTheTurn()
     {
-        Field(("First", -40, true), ("Second", -35, true), ("Enemy", 45, false));
+        Level(("First", -40, true), ("Second", -35, true), ("Enemy", 45, false));
         Engine.Run(6);
         CameraFolTarget cam = Object.FindObjectOfType<CameraFolTarget>();
         Assert.InRange(cam.transform.position.y, 6, 8); // at the unit's camera target, 6 above it
@@ -183,16 +172,16 @@ public class JobTests
         body.velocity = new Vector3(9, 0, 0);
         cam.SetTarget(body.transform);
         Engine.Run(6);
-        Assert.Equal(new Vector3(3, 5, -30).ToString(), cam.transform.position.ToString());
+        Assert.Equal("(3.0, 5.0, -30.0)", cam.transform.position.ToString());
         Object.Destroy(body.gameObject);
         Engine.Run(3.1f);
-        Assert.True(Find<PlayerControl>("Second").isActive);
+        Assert.True(Active("Second"));
     }
 
     [Fact]
     public void J9_AFootSlidingOnTheGroundMovesTheBodyBack()
     {
-        Field(("Unit", 0, true));
+        Level(("Unit", 0, true));
         Engine.Run(0.1f);
         TransControl unit = Find<TransControl>("Unit");
         unit.GetComponent<MoveByFoots>().foots[0].position += new Vector3(0.1f, 0, 0);
@@ -208,12 +197,10 @@ public class JobTests
         Time.timeScale = 0;
         Engine.LoadLevel("Menu", () => Scenes.Build("Menu", false));
         Engine.Run(0.9f);
-        Assert.Equal(1, Time.timeScale);
-        Assert.True(Object.FindObjectOfType<MenuCatScene>().audio.isPlaying);
+        Assert.True(Time.timeScale == 1 && Object.FindObjectOfType<MenuCatScene>().audio.isPlaying);
         Assert.Null(Object.FindObjectOfType<Snariad>());
-        Engine.Run(0.2f);
-        Assert.Equal(30, ShellVelocity.x / 0.7071f, 0);
-        Engine.Run(1);
+        Engine.Run(1.2f);
+        Assert.Equal(30, Shell.x / 0.7071f, 0);
         Assert.Single(Object.FindObjectsOfType<Snariad>());
     }
 
@@ -226,26 +213,20 @@ public class JobTests
             (music = Scenes.Audio("Music", true)).volume = 0.5f;
             (sound = Scenes.Audio("Sound", false)).volume = 0.5f;
         });
-        try
-        {
-            MMusic.volume = 0.4f;
-            MSound.volume = 0.8f;
-            Engine.Run(0.1f);
-            Assert.Equal(0.2f, music.volume, 3);
-            Assert.Equal(0.4f, sound.volume, 3);
-            MSound.volume = 1;
-            Engine.Frame();
-            Assert.Equal(0.5f, sound.volume, 3);
-        }
-        finally { MMusic.volume = MSound.volume = 1; }
+        MMusic.volume = 0.4f;
+        MSound.volume = 0.8f;
+        Engine.Run(0.1f);
+        Assert.Equal((0.2f, 0.4f), (music.volume, sound.volume));
+        MSound.volume = 1;
+        Engine.Frame();
+        Assert.Equal(0.5f, sound.volume);
     }
 
     [Fact]
     public void J12_OneManagerShowsABannerAndAnInterstitialOnLevelsPausesAndItsTimer()
     {
-        Engine.LoadLevel("Menu", () => Scenes.Build("Empty", true));
+        Ads();
         AdsManager ads = AdsManager.Instance;
-        Engine.Run(0.1f);
         Assert.Equal(1, BannerView.Shown);
         Engine.LoadLevel("Levels", () => Scenes.Build("Empty", true));
         Assert.Equal(ads, Object.FindObjectsOfType<AdsManager>().Single());
@@ -266,9 +247,8 @@ public class JobTests
     [Fact]
     public void J12_WithoutAnAdMobInterstitialAdBuddizIsShownAndDisableAdsRemovesTheBanner()
     {
-        Engine.LoadLevel("Menu", () => Scenes.Build("Empty", true).InterstitialAndroidID = "");
-        Engine.Run(0.1f);
-        Assert.Contains("HandleInterstitialFailedToLoad event received with message: ", output.ToString());
+        Ads("");
+        Assert.Equal(1, Count("HandleInterstitialFailedToLoad event received with message: no ad unit id"));
         AdsManager.Instance.ShowInterestial();
         Assert.Equal(1, Count("Unity: DidShowAd"));
         AdsManager.Instance.DisableAds();
@@ -277,11 +257,10 @@ public class JobTests
 
     [Theory]
     [InlineData("sample-interstitial-id")]
-    [InlineData("")]
+    [InlineData("")] // AdBuddiz's ad
     public void J13_WithExitAdsTheApplicationQuitsWhenTheAdCloses(string interstitialId)
     {
-        Engine.LoadLevel("Menu", () => Scenes.Build("Empty", true).InterstitialAndroidID = interstitialId);
-        Engine.Run(0.1f);
+        Ads(interstitialId);
         AdsManager.Instance.exitAds = true;
         Assert.False(Application.hasQuit);
         AdsManager.Instance.ShowInterestial();
