@@ -129,8 +129,8 @@ public class AdsManager : MonoBehaviour
         AdBuddizBinding.CacheAds();	
 
 
-        if (useAdBuddiz) { EnableAdbuddiz(); }
-        if (useAdMob) { EnableAdMob(); }
+        if (showAds && useAdBuddiz) { EnableAdbuddiz(); }
+        if (showAds && useAdMob) { EnableAdMob(); }
          
     }
 

@@ -8,8 +8,8 @@ public class Gun : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Fires on the physics step after Shoot; power under 0.3 is zeroed here, so weak shots are
-	/// dropped.
+	/// Fires on the physics step after Shoot; power under 0.3 is zeroed here, so a weak shot's
+	/// shell just drops from the gun and still ends the turn.
 	/// </summary>
 	void FixedUpdate () {
 		if(power == 0)return;

@@ -44,10 +44,10 @@ public class MoveByFoots : MonoBehaviour {
 			if(on_ground[i] 	&&	prev_on_ground[i]){
 				if((foots[i].position	-	prev_pos[i]).sqrMagnitude > delta.sqrMagnitude){				
 					delta = foots[i].position - prev_pos[i];	
-					transform.position-=delta;				
 				}
 			}
 		}
+		transform.position-=delta;
 		
 		
 		for(int i = 0; i < foots.Length; i++){

@@ -255,6 +255,14 @@ public class JobTests
         Assert.Equal(0, BannerView.Shown);
     }
 
+    [Fact]
+    public void J12_WithShowAdsOffNoBannerIsShown()
+    {
+        Engine.LoadLevel("Menu", () => Scenes.Build("Empty", true).showAds = false);
+        Engine.Run(0.1f);
+        Assert.Equal(0, BannerView.Shown);
+    }
+
     [Theory]
     [InlineData("sample-interstitial-id")]
     [InlineData("")] // AdBuddiz's ad
