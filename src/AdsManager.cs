@@ -36,7 +36,7 @@ public class AdsManager : MonoBehaviour
     }
 
     bool adBuddizEnabled;
-    bool AdMobEnabled;
+    bool adMobEnabled;
     [HideInInspector]
     public bool interstitialRequested = false;
     bool interstitialShownInPause = false;
@@ -86,14 +86,14 @@ public class AdsManager : MonoBehaviour
         if (useAdMob)
         {
 			RequestBanner();
-            AdMobEnabled = true;
+            adMobEnabled = true;
         }
     }
 
     void DisableAdMob()
     {
         if (bannerView != null) bannerView.Destroy();
-        AdMobEnabled = false;
+        adMobEnabled = false;
     }
 
 

@@ -27,11 +27,11 @@ public class EnemiesControl : PlayerControl {
 				}
 			}
 			if(target) {
-				Vector3 vol =  ( - transform.position + target.position);
+				Vector3 aim =  ( - transform.position + target.position);
 				// Y is flipped and a distance-squared term subtracted, raising the aim for farther
 				// targets.
-				vol.y = -vol.y;
-				GetComponent<TransControl>().SetAngle((vol) - Vector3.up * vol.sqrMagnitude/100);
+				aim.y = -aim.y;
+				GetComponent<TransControl>().SetAngle(aim - Vector3.up * aim.sqrMagnitude/100);
 			}
 			
 		}

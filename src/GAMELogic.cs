@@ -34,7 +34,7 @@ public class GAMELogic : MonoBehaviour {
 		wait_next = false;
 		
 		
-		int ff = 0;
+		int skipped = 0;
 		int enemies=0;
 		int player=0;
 		
@@ -62,12 +62,12 @@ public class GAMELogic : MonoBehaviour {
 			
 			GameObject.Find("Success 1").GetComponent<AudioSource>().Play();
 		}
-		// Skips destroyed units; ff stops the search after one full pass when none are left.
+		// Skips destroyed units; skipped stops the search after one full pass when none are left.
 		while(!my_transes[trans_index]){
-			ff++;
+			skipped++;
 			trans_index++;
 			if(trans_index >=	my_transes.Count)	trans_index = 0;	
-			if(ff > my_transes.Count)	{
+			if(skipped > my_transes.Count)	{
 				return;
 			}
 		}

@@ -17,17 +17,17 @@ public class Gun : MonoBehaviour {
 			power = 0;
 		}
 		
-		Vector3 pos = transform.forward;
+		Vector3 direction = transform.forward;
 		// Shells are kept in the z = 0 play plane.
-		pos.z=0;
-		pos.Normalize();
+		direction.z=0;
+		direction.Normalize();
 		Rigidbody r = Instantiate(snariad, transform.position, transform.rotation) as Rigidbody;
 		
 		if(transform.root.collider){
 			// Keeps the shell from hitting its own unit at spawn.
 			Physics.IgnoreCollision(r.collider, transform.root.collider);
 		}
-		r.velocity = pos*power*30;
+		r.velocity = direction*power*30;
 		if(FindObjectOfType<CameraFolTarget>())
 			FindObjectOfType<CameraFolTarget>().SetTarget(r.transform);
 		power = 0;
@@ -35,8 +35,8 @@ public class Gun : MonoBehaviour {
 		
 		
 	}
-	public void Shoot(float powr){
-		power = powr;
+	public void Shoot(float power_){
+		power = power_;
 		
 	}
 }

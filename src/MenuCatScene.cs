@@ -1,14 +1,14 @@
 using UnityEngine;
 
 public class MenuCatScene : MonoBehaviour {
-	private bool vist;
+	private bool fired;
 	private float timer;
 	
 	void Start () {
 		Time.timeScale = 1;
 		timer = 0;
 		print("MENU   "+Random.value);
-		vist = false;
+		fired = false;
 		audio.Play();
 		
 	}
@@ -19,9 +19,9 @@ public class MenuCatScene : MonoBehaviour {
 		
 		
 		// Fires one full-power shot a second after the menu opens.
-		if(!vist && timer > 1)
+		if(!fired && timer > 1)
 		{
-			vist = true;
+			fired = true;
 			GetComponentInChildren<Gun>().Shoot(1);
 		}
 		

@@ -22,21 +22,20 @@ public class TransControl : MonoBehaviour {
 		}
 		
 	}
-	public void SetAngle(float vol){
+	public void SetAngle(float angle){
 		
-		transform.GetComponentInChildren<BodyControl>().volue = vol;
+		transform.GetComponentInChildren<BodyControl>().volue = angle;
 	}
 	
 	/// <summary>
 	/// Faces the unit toward the aim side, then sets barrel elevation in degrees: 90 minus the
 	/// angle from up, e.g. up is 90, level is 0.
 	/// </summary>
-	public void SetAngle(Vector3 vol){
+	public void SetAngle(Vector3 aim){
 		
-		vol.Normalize();
-		print(vol);
-		float f = 0;
-		if(vol.x < 0){
+		aim.Normalize();
+		print(aim);
+		if(aim.x < 0){
 			transform.rotation = def_ang;
 			
 		}
@@ -44,8 +43,7 @@ public class TransControl : MonoBehaviour {
 			transform.rotation = def_ang*Quaternion.AngleAxis(180, Vector3.up); 
 			
 		}
-		f = -Vector3.Angle(vol, Vector3.up)+90;
-		SetAngle(f);
+		SetAngle(-Vector3.Angle(aim, Vector3.up)+90);
 		
 	}
 	
@@ -57,8 +55,8 @@ public class TransControl : MonoBehaviour {
 	/// <summary>
 	/// Returns remaining life; at zero or below the unit is replaced by its wreck and destroyed.
 	/// </summary>
-	public float Damage(float vol){
-		life -= vol;
+	public float Damage(float damage){
+		life -= damage;
 		if(life<=0){
 			if(trup)	Instantiate(trup, transform.position, transform.rotation);
 		
