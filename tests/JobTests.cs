@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/JOBS.md, with the rules it rests on; each starts from a cleared scene.
+// One test a job of the game, with the rules it rests on; each starts from a cleared scene.
 public class JobTests
 {
     readonly StringWriter output = new StringWriter();
@@ -45,7 +45,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J1_TurnsGoInOrderThreeSecondsApartSkippingDestroyedUnits()
+    public void TurnsGoInOrderThreeSecondsApartSkippingDestroyedUnits()
     {
         Level();
         Engine.Run(2.9f);
@@ -65,7 +65,7 @@ public class JobTests
     [InlineData(-110, -110, 25.9)] // pull down-left: fires up-right at 30 x drag / radius
     [InlineData(-300, -300, 30)]   // past the radius: full power
     [InlineData(20, -20, 0)]       // under 0.3: no speed
-    public void J2_ADragAimsAndReleaseFires(float dx, float dy, float speed)
+    public void ADragAimsAndReleaseFires(float dx, float dy, float speed)
     {
         Level();
         Engine.Run(3.1f);
@@ -77,7 +77,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_TheComputerAimsAtTheNearestPlayerUnitThenFires()
+    public void TheComputerAimsAtTheNearestPlayerUnitThenFires()
     {
         Level(("Enemy", 10, false), ("Far", -60, true), ("Near", -35, true));
         Engine.Run(3.1f);
@@ -92,7 +92,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_AShellHitsAnotherUnitForFiftyAndTheTurnPasses()
+    public void AShellHitsAnotherUnitForFiftyAndTheTurnPasses()
     {
         Level();
         Engine.Run(5);
@@ -109,7 +109,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_AShellThatHitsNothingIsGoneAfterFiveSecondsAndTheTurnPasses()
+    public void AShellThatHitsNothingIsGoneAfterFiveSecondsAndTheTurnPasses()
     {
         Level(("First", -40, true), ("Second", -35, true), ("Enemy", 45, false));
         Engine.Run(3.1f);
@@ -123,7 +123,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_DamageLowersLifeAndAtZeroLeavesAWreck()
+    public void DamageLowersLifeAndAtZeroLeavesAWreck()
     {
         Level(("Unit", 0, true));
         TransControl unit = Find<TransControl>("Unit");
@@ -134,7 +134,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_AUnitThatTouchesWaterIsDestroyed()
+    public void AUnitThatTouchesWaterIsDestroyed()
     {
         Engine.LoadLevel("Water", () =>
         {
@@ -150,7 +150,7 @@ public class JobTests
     [Theory]
     [InlineData("Enemy", true, 2000)]
     [InlineData("Player 1", false, 0)]
-    public void J7_TheBattleEndsWhenOneSideIsGone(string lost, bool win, int score)
+    public void TheBattleEndsWhenOneSideIsGone(string lost, bool win, int score)
     {
         Level(("Player 1", -40, true), ("Player 2", -35, true), ("Enemy", 10, false));
         if (!win) Object.Destroy(Find<TransControl>("Player 2").gameObject);
@@ -161,7 +161,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_TheCameraLeadsItsTargetAndALostTargetPassesTheTurn()
+    public void TheCameraLeadsItsTargetAndALostTargetPassesTheTurn()
     {
         Level(("First", -40, true), ("Second", -35, true), ("Enemy", 45, false));
         Engine.Run(6);
@@ -179,7 +179,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_AFootSlidingOnTheGroundMovesTheBodyBack()
+    public void AFootSlidingOnTheGroundMovesTheBodyBack()
     {
         Level(("Unit", 0, true));
         Engine.Run(0.1f);
@@ -192,7 +192,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_TheMenuPlaysMusicAndFiresOneFullPowerShotAfterASecond()
+    public void TheMenuPlaysMusicAndFiresOneFullPowerShotAfterASecond()
     {
         Time.timeScale = 0;
         Engine.LoadLevel("Menu", () => Scenes.Build("Menu", false));
@@ -205,7 +205,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_VolumeIsTheStartingVolumeTimesItsSetting()
+    public void VolumeIsTheStartingVolumeTimesItsSetting()
     {
         AudioSource music = null, sound = null;
         Engine.LoadLevel("Sounds", () =>
@@ -223,7 +223,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_OneManagerShowsABannerAndAnInterstitialOnLevelsPausesAndItsTimer()
+    public void OneManagerShowsABannerAndAnInterstitialOnLevelsPausesAndItsTimer()
     {
         Ads();
         AdsManager ads = AdsManager.Instance;
@@ -245,7 +245,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_WithoutAnAdMobInterstitialAdBuddizIsShownAndDisableAdsRemovesTheBanner()
+    public void WithoutAnAdMobInterstitialAdBuddizIsShownAndDisableAdsRemovesTheBanner()
     {
         Ads("");
         Assert.Equal(1, Count("HandleInterstitialFailedToLoad event received with message: no ad unit id"));
@@ -256,7 +256,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_WithShowAdsOffNoBannerIsShown()
+    public void WithShowAdsOffNoBannerIsShown()
     {
         Engine.LoadLevel("Menu", () => Scenes.Build("Empty", true).showAds = false);
         Engine.Run(0.1f);
@@ -266,7 +266,7 @@ public class JobTests
     [Theory]
     [InlineData("sample-interstitial-id")]
     [InlineData("")] // AdBuddiz's ad
-    public void J13_WithExitAdsTheApplicationQuitsWhenTheAdCloses(string interstitialId)
+    public void WithExitAdsTheApplicationQuitsWhenTheAdCloses(string interstitialId)
     {
         Ads(interstitialId);
         AdsManager.Instance.exitAds = true;
